@@ -66,8 +66,7 @@ public class SocialPlug : MonoBehaviour {
 				
 
 
-			// The intent claims a JPEG type but carries only text; no image is attached.
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
 				
 			// Invoke share
@@ -86,12 +85,11 @@ public class SocialPlug : MonoBehaviour {
 		// Twitter Post
 	public void Sharetweet()
 	{
-		// Parameters are joined with the HTML entity "&amp;", not a bare "&".
 		Application.OpenURL(Address 
 		                    + "?text=" + WWW.EscapeURL("Come check out '" + AppName + "' on Google Play " + "https://play.google.com/store/apps/details?id=" + AndroidBundleID) 
-		                    + "&amp;url=" + WWW.EscapeURL("	")
-		                    + "&amp;related=" + WWW.EscapeURL("	")
-		                    + "&amp;lang=" + WWW.EscapeURL("en")
+		                    + "&url=" + WWW.EscapeURL("	")
+		                    + "&related=" + WWW.EscapeURL("	")
+		                    + "&lang=" + WWW.EscapeURL("en")
 		                    );
 
 	}
