@@ -7,7 +7,7 @@ namespace UnityEngine {
 		public readonly string className;
 		public readonly List<(string method, object[] args)> calls = new List<(string, object[])>();
 
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className) { this.className = className; }
 		public void Call(string methodName, params object[] args) => calls.Add((methodName, args));
 		public T Call<T>(string methodName, params object[] args) {
 			Call(methodName, args);
