@@ -30,7 +30,8 @@ while (!mechanics.gameOverPanel.activeSelf) {
 		Console.WriteLine("special move");
 	if (GameMechanics.count > count)
 		Console.WriteLine($"cooldown reset: {mechanics.countGUI.text}");
-	if (GameObject.Find("Player") == null && !over)
+	bool heroGone = GameObject.Find("Player") == null;
+	if (heroGone && !over)
 		Console.WriteLine($"game over: score {mechanics.scoreGUI.text}, best {mechanics.bestScoreGUI.text}"
 			+ (mechanics.bestScoreGUI.color.Equals(Color.yellow) ? " (new best)" : ""));
 	if (ads.interstitialsAsked > asked)
@@ -38,7 +39,7 @@ while (!mechanics.gameOverPanel.activeSelf) {
 	lives = Lives();
 	count = GameMechanics.count;
 	special = PlayerWor.specialMove;
-	over = GameObject.Find("Player") == null;
+	over = heroGone;
 	asked = ads.interstitialsAsked;
 }
 Console.WriteLine($"panel: game over shown, main GUI {(mechanics.mainGUI.activeSelf ? "shown" : "hidden")}, time scale {Time.timeScale}");
