@@ -68,11 +68,11 @@ public class PlayerWor : MonoBehaviour {
 			anim.SetBool ("WorIdle", false);
 			anim.SetBool ("WorAttack", true);
 			rightStrike = false;
-		} else if (!(Input.GetKey ("right") || Input.GetKey ("left")) || (!rightStrike && !leftStrike)) {			//idle
+		} else if (!(Input.GetKey ("right") || Input.GetKey ("left"))) {			//idle
 			attacking = false;
 			playSwordSound = false;
 			oneD = 0;
-			anim.SetBool ("WorIdle", false);
+			anim.SetBool ("WorIdle", true);
 			anim.SetBool ("WorAttack", false);
 			anim.SetBool ("WorHit", false);
 		}
@@ -147,8 +147,6 @@ public class PlayerWor : MonoBehaviour {
 			if (health > 0) {
 				health--;
 				gruntSound = true;
-				imHit = false;
-				gruntSound = false;
 			}
 		}
 	}
