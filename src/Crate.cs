@@ -43,12 +43,12 @@ public class Crate : MonoBehaviour {
 			GameMechanics.score++;
 			
 			// Create Object from Script
-			Transform putExplosion = Instantiate(halfCrate, transform.position, transform.rotation) as Transform;
+			Instantiate(halfCrate, transform.position, transform.rotation);
 			
 			// Create Object Mirror top Down
 			Quaternion topDown = transform.rotation;
 			topDown.z = 180;
-			Transform putExplosion2 = Instantiate(halfCrate, transform.position, topDown) as Transform;
+			Instantiate(halfCrate, transform.position, topDown);
 			
 			// Both halves are spawned before the crate is removed.
 			Destroy(this.gameObject);

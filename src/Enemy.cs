@@ -127,13 +127,13 @@ public class Enemy : MonoBehaviour {
 		GameMechanics.score++;
 		
 		// Create 'Explosion' object (Instantiate)
-		Transform putExplosion = Instantiate(boomObject, transform.position, transform.rotation) as Transform;
+		Instantiate(boomObject, transform.position, transform.rotation);
 		
 		// Create Head
-		Transform putHead = Instantiate(headObject, transform.position, transform.rotation) as Transform;
+		Instantiate(headObject, transform.position, transform.rotation);
 		
 		// Create Axe
-		Transform putAxe = Instantiate(axeObject, transform.position, transform.rotation) as Transform;
+		Instantiate(axeObject, transform.position, transform.rotation);
 		
 		// Object Destroy
 		Destroy(this.gameObject);

@@ -178,7 +178,7 @@ public class GameMechanics : MonoBehaviour {
 	}
 	IEnumerator GameOverIE(){
 		//swap chars
-		GameObject Deathman = Instantiate(DeathChar) as GameObject;
+		Instantiate(DeathChar);
 		Destroy (Char);
 		// Uses scaled time, so the death animation plays before the panel appears and time is
 		// frozen.
